@@ -1,0 +1,9 @@
+namespace AudienceNetwork
+{
+    public enum AdPosition
+    {
+        CUSTOM,
+        TOP,
+        BOTTOM
+    };
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public delegate void FBInterstitialAdBridgeCallback();
+
+    public delegate void FBInterstitialAdBridgeErrorCallback(string error);
+
+    internal delegate void FBInterstitialAdBridgeErrorExternalCallback(int uniqueId, string error);
+
+    internal delegate void FBInterstitialAdBridgeExternalCallback(int uniqueId);
+}

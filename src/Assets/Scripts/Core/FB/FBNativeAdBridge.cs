@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public delegate void FBNativeAdBridgeCallback();
+
+    public delegate void FBNativeAdBridgeErrorCallback(string error);
+
+    internal delegate void FBNativeAdBridgeErrorExternalCallback(int uniqueId, string error);
+
+    internal delegate void FBNativeAdBridgeExternalCallback(int uniqueId);
+}

@@ -1,0 +1,8 @@
+namespace AudienceNetwork
+{
+    internal enum NativeAdType
+    {
+        NativeAd,
+        NativeBannerAd
+    };
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HandManger : MonoBehaviour
+{
+    public GameObject Canvas;
+
+    public void OnClickHand()
+    {
+        Canvas.SetActive(false);
+    }
+}
