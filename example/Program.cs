@@ -1,0 +1,13 @@
+// Starts the game at the Splash scene, then plays the lines typed on stdin (see README).
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+Scenes.Install();
+SceneManager.LoadScene("Splash");
+Host.Step(Player.Frame);
+string line;
+while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+{
+    Player.Run(line);
+}
