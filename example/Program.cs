@@ -9,5 +9,12 @@ Host.Step(Player.Frame);
 string line;
 while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 {
-    Player.Run(line);
+    try
+    {
+        Player.Run(line);
+    }
+    catch (Exception e)
+    {
+        Console.WriteLine("cannot do that: " + e.Message);
+    }
 }

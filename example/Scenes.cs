@@ -180,7 +180,7 @@ public static class Scenes
         handManger.Canvas = handCanvas;
         hand.onClick.AddListener(handManger.OnClickHand);
 
-        Make("StarLabel", canvas, true, -4, 8, 0);
+        Label("StarLabel", canvas).transform.localPosition = new Vector3(-4, 8, 0);
         Make("Star", canvas).AddComponent<StarAnimation>();
 
         StreamVideo video = Make("VideoPanel", canvas).AddComponent<StreamVideo>();

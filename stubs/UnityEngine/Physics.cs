@@ -109,7 +109,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Backspace, Return, Escape, Space }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
