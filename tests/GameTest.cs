@@ -49,6 +49,9 @@ public abstract class GameTest : IDisposable
 
     protected static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 
+    // Every ball of level 1 falls: the level is lost 2.5 s later.
+    protected static readonly string[] LoseLevel1 = { "fall Ball1", "fall Ball2", "fall Ball3", "wait 2.6" };
+
     // Every can of the current level falls; the level ends 2.5 s later.
     protected static void Clear(params string[] cans)
     {

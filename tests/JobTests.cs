@@ -118,7 +118,8 @@ public class JobTests : GameTest
     {
         Unlock(1);
         Start();
-        Play("tap LevelBtn1", "fall Can1", "fall Ball1", "fall Ball2", "fall Ball3", "wait 2.6");
+        Play("tap LevelBtn1", "fall Can1");
+        Play(LoseLevel1);
         Assert.Equal("Game Over", Get<GameManager>("GameManager").MissionLabel.text);
         Assert.True(Active("ContinueDialog"));
         Assert.Equal(1, Prefences.GET_LEVEL_STAR(1));
@@ -129,7 +130,9 @@ public class JobTests : GameTest
     {
         Unlock(1);
         Start();
-        Play("tap LevelBtn1", "fall Can1", "fall Ball1", "fall Ball2", "fall Ball3", "wait 2.6", "tap Continue");
+        Play("tap LevelBtn1", "fall Can1");
+        Play(LoseLevel1);
+        Play("tap Continue");
         Assert.Contains("rewardedVideo ad shows", Log);
         Assert.Equal(GameManager.CurrentLevelObject.transform, Find("Ball(Clone)").transform.parent);
         Play("fall Ball(Clone)");
@@ -143,7 +146,9 @@ public class JobTests : GameTest
     {
         Unlock(1);
         Start();
-        Play("tap LevelBtn1", "fall Ball1", "fall Ball2", "fall Ball3", "wait 2.6", "tap Skip");
+        Play("tap LevelBtn1");
+        Play(LoseLevel1);
+        Play("tap Skip");
         Assert.Equal("1", Prefences.Is_LEVEL_ACTIVE(2));
         Assert.Equal(2, GameManager.CurrentLevelObject.GetComponent<Level>().level);
         Assert.Equal(0, Prefences.GET_LEVEL_STAR(1));

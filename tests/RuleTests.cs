@@ -6,8 +6,6 @@ using Xunit;
 // The rules and branches the jobs rest on.
 public class RuleTests : GameTest
 {
-    static readonly string[] LoseLevel1 = { "fall Ball1", "fall Ball2", "fall Ball3", "wait 2.6" };
-
     int Count(string text) { return Log.Split(text).Length - 1; }
 
     [Fact]

@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+            return Host.ActiveComponents().OfType<T>().ToArray();
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -254,7 +254,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+            List<Component> live = ActiveComponents().ToList();
             foreach (Component c in live.Where(Runs).Where(c => !c.started))
             {
                 c.started = true;
@@ -297,9 +297,20 @@ namespace UnityEngine
             loading = true;
             try { SceneManagement.SceneManager.Loaded(scene); }
             finally { loading = false; }
-            foreach (GameObject o in objects.ToList())
+            EnableActive(objects.ToList());
+        }
+
+        internal static IEnumerable<Component> ActiveComponents()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components);
+        }
+
+        // Awake and OnEnable, where not yet called, for the components of the active objects among these.
+        static void EnableActive(List<GameObject> among)
+        {
+            foreach (GameObject o in among.Where(o => o.activeInHierarchy))
             {
-                if (o.activeInHierarchy) foreach (Component c in o.components.ToList()) Enable(c);
+                foreach (Component c in o.components.ToList()) Enable(c);
             }
         }
 
@@ -431,13 +442,7 @@ namespace UnityEngine
                     }
                 }
             }
-            if (!loading && copy.activeInHierarchy)
-            {
-                foreach (GameObject o in Hierarchy(copy).Where(o => o.activeInHierarchy))
-                {
-                    foreach (Component c in o.components.ToList()) Enable(c);
-                }
-            }
+            if (!loading) EnableActive(Hierarchy(copy));
             return copy;
         }
 

@@ -63,7 +63,7 @@ namespace UnityEngine
         {
             Vector3 d = direction.normalized;
             hitInfo = new RaycastHit { distance = maxDistance };
-            foreach (SphereCollider c in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<SphereCollider>())
+            foreach (SphereCollider c in Host.ActiveComponents().OfType<SphereCollider>())
             {
                 if (!c.enabled || c.isTrigger) continue;
                 Vector3 m = origin - c.transform.position;
