@@ -298,15 +298,18 @@ public class JobTests : GameTest
         Play("wait 5.1");
         Assert.Equal(0.4f, Find("Cage").transform.position.y, 2);
         Assert.Equal(Color.red, Get<MeshRenderer>("PushButton").material.color);
-        bool stopped = false, started = false;
-        for (int i = 0; i < 40 && !(stopped && started); i++)
+        bool stopped = false, started = false, first = false;
+        for (int i = 0; i < 40 && !(stopped && started && first); i++)
         {
-            bool[] on = new[] { "Cylinder2", "Cylinder3" }.Select(c => Get<Animator>(c).enabled).ToArray();
+            bool[] on = new[] { "Cylinder1", "Cylinder2", "Cylinder3" }.Select(c => Get<Animator>(c).enabled).ToArray();
             stopped |= on.Contains(false);
             started |= stopped && on.All(o => o);
+            first |= !on[0];
             Play("wait 1");
         }
-        Assert.True(stopped && started);
+        Assert.True(stopped && started && first);
+        Get<FlipController>("Flipper").Cyclinders = new[] { Find("Cylinder1") };
+        Play("wait 2");
     }
 
     [Fact]

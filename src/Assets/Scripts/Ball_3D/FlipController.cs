@@ -26,8 +26,9 @@ public class FlipController : MonoBehaviour
     int RandomNumber()
     {
         int num = Random.Range(0, Cyclinders.Length);
-        if (num != random)
+        if (num != random || Cyclinders.Length == 1)
         {
+            random = num;
             return num;
         }
         else
