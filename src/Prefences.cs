@@ -19,8 +19,7 @@ public class Prefences : MonoBehaviour
     public static string Is_LEVEL_ACTIVE(int levelNumber)
     {
 
-        string isLevelActive = PlayerPrefs.GetString(LEVEL_ACTIVE + levelNumber.ToString(), DEFAULT);
-        return isLevelActive;
+        return PlayerPrefs.GetString(LEVEL_ACTIVE + levelNumber.ToString(), DEFAULT);
         
     }
 
@@ -31,8 +30,7 @@ public class Prefences : MonoBehaviour
 
     public static int GET_LEVEL_STAR(int levelNumber)
     {
-        int NumberofStar = PlayerPrefs.GetInt(LEVEL_STAR + levelNumber.ToString(), 0);
-        return NumberofStar;
+        return PlayerPrefs.GetInt(LEVEL_STAR + levelNumber.ToString(), 0);
     }
 
     public static void SET_LEVEL_STAR(int levelNumber, int starNumber)

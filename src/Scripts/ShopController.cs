@@ -26,7 +26,7 @@ public class ShopController : MonoBehaviour
     {
         
         UpdateCoin();
-        CoinShopController.updateCoin += new CoinShopController.UpdateCoin(UpdateCoin);
+        CoinShopController.updateCoin += UpdateCoin;
 
 
     }
@@ -320,6 +320,6 @@ public class ShopController : MonoBehaviour
     private void OnDisable()
     {
        
-        CoinShopController.updateCoin -= new CoinShopController.UpdateCoin(UpdateCoin);
+        CoinShopController.updateCoin -= UpdateCoin;
     }
 }

@@ -10,10 +10,10 @@ public class SoundManager : MonoBehaviour
 
     private void OnEnable()
     {
-        SettingDialogController.OnclickBackGroundSound += new SettingDialogController.BgSound(OnClickBackgroundSound);
-        SettingDialogController.OnClickGameSound += new SettingDialogController.GameSound(OnClickBallSound);
-        SettingDialogController.OnClickGameSound += new SettingDialogController.GameSound(OnClickSound);
-        SettingDialogController.OnClickGameSound += new SettingDialogController.GameSound(OnClickTinSound);
+        SettingDialogController.OnclickBackGroundSound += OnClickBackgroundSound;
+        SettingDialogController.OnClickGameSound += OnClickBallSound;
+        SettingDialogController.OnClickGameSound += OnClickSound;
+        SettingDialogController.OnClickGameSound += OnClickTinSound;
     }
     void Start()
     {
@@ -92,10 +92,10 @@ public class SoundManager : MonoBehaviour
 
     private void OnDisable()
     {
-        SettingDialogController.OnclickBackGroundSound -= new SettingDialogController.BgSound(OnClickBackgroundSound);
-        SettingDialogController.OnClickGameSound -= new SettingDialogController.GameSound(OnClickBallSound);
-        SettingDialogController.OnClickGameSound -= new SettingDialogController.GameSound(OnClickSound);
-        SettingDialogController.OnClickGameSound -= new SettingDialogController.GameSound(OnClickTinSound);
+        SettingDialogController.OnclickBackGroundSound -= OnClickBackgroundSound;
+        SettingDialogController.OnClickGameSound -= OnClickBallSound;
+        SettingDialogController.OnClickGameSound -= OnClickSound;
+        SettingDialogController.OnClickGameSound -= OnClickTinSound;
     }
 
     public void BallWallSound()

@@ -21,7 +21,7 @@ public class StreamVideo : MonoBehaviour
 
     IEnumerator PlayVideo()
     {
-        videoPlayer = gameObject.AddComponent<UnityEngine.Video.VideoPlayer>();
+        videoPlayer = gameObject.AddComponent<VideoPlayer>();
         audioSource = gameObject.AddComponent<AudioSource>();
         // Audio
         audioSource.Pause();

@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         Debug.Log("enter herer::::::::::::::::::");
-        if (Prefences.Is_LEVEL_ACTIVE(35) == "1" && PlayerPrefs.GetString("B_9", "0") == "0")
+        if (Prefences.Is_LEVEL_ACTIVE(35) == Prefences.TRUE && PlayerPrefs.GetString("B_9", "0") == "0")
         {
             Debug.Log("enter here:::::::::: after game mangaer");
             UpgradeDialog.SetActive(true);
