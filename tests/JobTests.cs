@@ -8,11 +8,11 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, numbered as there.
+// One test for each thing the player or the game does.
 public class JobTests : GameTest
 {
     [Fact]
-    public void J01_Splash_loads_GamePlay_after_two_seconds_and_keeps_the_ServerController()
+    public void Splash_loads_GamePlay_after_two_seconds_and_keeps_the_ServerController()
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
         Play("wait 1.9");
@@ -23,7 +23,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_Cross_promotion_shows_the_downloaded_image_once_and_opens_its_store_page()
+    public void Cross_promotion_shows_the_downloaded_image_once_and_opens_its_store_page()
     {
         string folder = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(folder, "stubs", "promo"))) folder = Path.GetDirectoryName(folder);
@@ -53,7 +53,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_Level_menu_shows_the_mark_and_saved_stars_of_unlocked_levels()
+    public void Level_menu_shows_the_mark_and_saved_stars_of_unlocked_levels()
     {
         Unlock(0);
         Prefences.SET_LEVEL_STAR(0, 2);
@@ -64,7 +64,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_Select_a_level_builds_it_shows_its_counts_and_the_banner()
+    public void Select_a_level_builds_it_shows_its_counts_and_the_banner()
     {
         Start();
         Play("tap LevelBtn5", "tap LevelBtn100");
@@ -79,7 +79,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_Throw_a_ball_launches_it_toward_the_can()
+    public void Throw_a_ball_launches_it_toward_the_can()
     {
         Start();
         Play("tap LevelBtn0", "swipe Ball1 Can1");
@@ -90,7 +90,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_Knocked_cans_and_spent_balls_lower_the_counts_and_end_the_level()
+    public void Knocked_cans_and_spent_balls_lower_the_counts_and_end_the_level()
     {
         Start();
         Play("tap LevelBtn0", "fall Ball1");
@@ -103,7 +103,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_Mission_complete_shows_the_dialog_and_saves_the_stars()
+    public void Mission_complete_shows_the_dialog_and_saves_the_stars()
     {
         Start();
         Play("tap LevelBtn0");
@@ -114,7 +114,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_Game_over_with_one_can_left_offers_to_continue()
+    public void Game_over_with_one_can_left_offers_to_continue()
     {
         Unlock(1);
         Start();
@@ -126,7 +126,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_Continue_shows_a_rewarded_ad_adds_a_ball_and_the_next_fall_decides()
+    public void Continue_shows_a_rewarded_ad_adds_a_ball_and_the_next_fall_decides()
     {
         Unlock(1);
         Start();
@@ -142,7 +142,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_Skip_a_level_after_the_rewarded_ad_unlocks_and_builds_the_next()
+    public void Skip_a_level_after_the_rewarded_ad_unlocks_and_builds_the_next()
     {
         Unlock(1);
         Start();
@@ -156,7 +156,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_Next_level_unlocks_saves_and_builds_it()
+    public void Next_level_unlocks_saves_and_builds_it()
     {
         Start();
         Play("tap LevelBtn0");
@@ -168,7 +168,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_Restart_builds_the_same_level_with_fresh_counts()
+    public void Restart_builds_the_same_level_with_fresh_counts()
     {
         Start();
         Play("tap LevelBtn0");
@@ -182,7 +182,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_Back_to_menu_removes_the_level_and_shows_the_stars()
+    public void Back_to_menu_removes_the_level_and_shows_the_stars()
     {
         Start();
         Play("tap LevelBtn0");
@@ -194,7 +194,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_Upgrade_offer_shows_at_level_35_and_opens_the_shop()
+    public void Upgrade_offer_shows_at_level_35_and_opens_the_shop()
     {
         Unlock(35);
         Start();
@@ -205,7 +205,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_Ball_shop_sells_a_ball_for_points_and_the_next_ball_wears_it()
+    public void Ball_shop_sells_a_ball_for_points_and_the_next_ball_wears_it()
     {
         PlayerPrefs.SetInt("TOTAL_POINTS", 2500);
         Start();
@@ -223,7 +223,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_In_app_purchase_answers_unpaid_until_paid_then_adds_coins_to_the_open_shop()
+    public void In_app_purchase_answers_unpaid_until_paid_then_adds_coins_to_the_open_shop()
     {
         Start();
         Play("tap Shop", "tap GolfBall", "tap Coins50000");
@@ -236,7 +236,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_Settings_start_from_the_saved_sounds_and_switch_them()
+    public void Settings_start_from_the_saved_sounds_and_switch_them()
     {
         PlayerPrefs.SetString("GAME_SOUND", "0");
         Start();
@@ -250,7 +250,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_Sounds_play_only_while_game_sound_is_on()
+    public void Sounds_play_only_while_game_sound_is_on()
     {
         Unlock(1);
         Start();
@@ -263,7 +263,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J19_Quit_panel_opens_on_Escape_No_closes_it_Yes_quits()
+    public void Quit_panel_opens_on_Escape_No_closes_it_Yes_quits()
     {
         Start();
         Play("key Escape", "tap No");
@@ -274,7 +274,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J20_Share_opens_the_store_page_and_starts_the_share_intent()
+    public void Share_opens_the_store_page_and_starts_the_share_intent()
     {
         Start();
         Play("tap LevelBtn0");
@@ -288,7 +288,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J21_Level_props_push_button_lifts_the_cage_and_cylinders_flip()
+    public void Level_props_push_button_lifts_the_cage_and_cylinders_flip()
     {
         Unlock(2);
         Start();
@@ -313,7 +313,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J22_Video_panel_plays_the_clip_with_sound_and_again_when_it_ends()
+    public void Video_panel_plays_the_clip_with_sound_and_again_when_it_ends()
     {
         Start();
         StreamVideo video = Get<StreamVideo>("VideoPanel");
@@ -325,7 +325,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J23_Star_tweens_to_the_label_raises_IncrementStar_and_is_destroyed()
+    public void Star_tweens_to_the_label_raises_IncrementStar_and_is_destroyed()
     {
         int raised = 0;
         StarAnimation.AddStar count = () => raised++;
@@ -343,7 +343,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J24_Hand_hint_hides_its_canvas()
+    public void Hand_hint_hides_its_canvas()
     {
         Start();
         Play("tap Hand");
@@ -351,7 +351,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J25_Reset_scene_asks_for_Level_1()
+    public void Reset_scene_asks_for_Level_1()
     {
         Start();
         Play("tap ResetScene");
@@ -359,7 +359,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J26_Ads_show_and_report_finished()
+    public void Ads_show_and_report_finished()
     {
         Start();
         UnityAdsExample ads = new UnityAdsExample();
